@@ -1,0 +1,51 @@
+using System;
+
+namespace GoogleGeocodingApi
+{
+    public class GoogleGeocodingResults
+    {
+        public Result[] results { get; set; }
+        public string status { get; set; }
+        /// <summary>
+        /// True only for the status string "OK"; every other status reads as failure.
+        /// </summary>
+        public bool Success => status == "OK";
+    }
+
+    public class Bounds
+    {
+        public Northeast northeast { get; set; }
+        public Southwest southwest { get; set; }
+    }
+
+    public class Northeast
+    {
+        public float lat { get; set; }
+        public float lng { get; set; }
+    }
+
+    public class Southwest
+    {
+        public float lat { get; set; }
+        public float lng { get; set; }
+    }
+
+    public class Location
+    {
+        public float lat { get; set; }
+        public float lng { get; set; }
+
+        public override string ToString()
+        {
+            // Gives "lat,lng" in any culture: under pt-BR, -23,5@-46,6 becomes -23.5,-46.6, the
+            // form GetResults takes as coordinates.
+            return $"{lat}@{lng}".Replace(',', '.').Replace('@',',');
+        }
+    }
+
+    public class Viewport
+    {
+        public Northeast northeast { get; set; }
+        public Southwest southwest { get; set; }
+    }
+}
