@@ -15,6 +15,12 @@ namespace PRISAVIA
         private string _modelTypeName;
         private Type _modelType;
 
+        public ModelMapper(Type modelType)
+        {
+            this._modelType = modelType;
+            this._modelTypeName = modelType.FullName;
+        }
+
         public string ModelTypeName { get { return this._modelTypeName; } }
 
         public Type ModelType { get { return this._modelType; } }

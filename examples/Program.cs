@@ -1,0 +1,20 @@
+using System;
+
+namespace Examples
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            switch (args.Length > 0 ? args[0] : "")
+            {
+                case "prisavia":
+                    PrisaviaExample.Run();
+                    return 0;
+                default:
+                    Console.WriteLine("usage: dotnet run --project examples -- prisavia|geocoding|tordevo");
+                    return 1;
+            }
+        }
+    }
+}
