@@ -11,6 +11,9 @@ namespace Examples
                 case "prisavia":
                     PrisaviaExample.Run();
                     return 0;
+                case "geocoding":
+                    GeocodingExample.Run(args.Length > 1 ? args[1] : "http://127.0.0.1:5080");
+                    return 0;
                 default:
                     Console.WriteLine("usage: dotnet run --project examples -- prisavia|geocoding|tordevo");
                     return 1;

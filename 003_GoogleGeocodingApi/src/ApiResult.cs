@@ -12,6 +12,26 @@ namespace GoogleGeocodingApi
         public bool Success => status == "OK";
     }
 
+    public class Result
+    {
+        public Address_Component[] address_components { get; set; }
+        public Geometry geometry { get; set; }
+    }
+
+    public class Address_Component
+    {
+        public string long_name { get; set; }
+        public string short_name { get; set; }
+        public string[] types { get; set; }
+    }
+
+    public class Geometry
+    {
+        public Location location { get; set; }
+        public Bounds bounds { get; set; }
+        public Viewport viewport { get; set; }
+    }
+
     public class Bounds
     {
         public Northeast northeast { get; set; }

@@ -16,6 +16,11 @@ namespace GoogleGeocodingApi
     {
         private string _staticMapsApiKey = "YOUR_GOOGLE_API_KEY";
 
+        /// <summary>
+        /// Where the geocoding and nearby-search web services are.
+        /// </summary>
+        public string BaseAddress { get; set; } = "https://maps.googleapis.com";
+
         public string Street { get; set; }
         public string Number { get; set; }
         public string City { get; set; }
@@ -56,7 +61,7 @@ namespace GoogleGeocodingApi
                 // One pass halves each run of spaces rather than removing it: four spaces become
                 // two.
                 searchArguments = searchArguments.Replace("  ", " ").Trim();
-                var url = "https://maps.googleapis.com/maps/api/geocode/json?address=" + searchArguments + "&key=" + _staticMapsApiKey;
+                var url = BaseAddress + "/maps/api/geocode/json?address=" + searchArguments + "&key=" + _staticMapsApiKey;
                 var http = new HttpClient();
 
                 http.GetStringAsync(url).ContinueWith(t =>
@@ -126,7 +131,7 @@ namespace GoogleGeocodingApi
                 var lng = location.lng.ToString(CultureInfo.GetCultureInfo("en"));
 
                 // The radius is sent in metres: 5 km becomes 5000.
-                var url =  $"https://maps.googleapis.com/maps/api/place/nearbysearch/json?key=YOUR_GOOGLE_API_KEY&location={lat},{lng}&radius={radiusInKilometers*1000}&keyword={type}";
+                var url =  $"{BaseAddress}/maps/api/place/nearbysearch/json?key=YOUR_GOOGLE_API_KEY&location={lat},{lng}&radius={radiusInKilometers*1000}&keyword={type}";
                 var result = await http.GetStringAsync(url);
 
                 var res = JsonConvert.DeserializeObject<GooglePlaceResults>(result);

@@ -13,6 +13,15 @@ namespace GoogleGeocodingApi
         public string next_page_token { get; set; }
     }
 
+    public class PlaceResult
+    {
+        public string name { get; set; }
+        public string vicinity { get; set; }
+        public Geometry geometry { get; set; }
+        public Opening_Hours opening_hours { get; set; }
+        public Plus_Code plus_code { get; set; }
+    }
+
     public class Plus_Code
     {
         public string compound_code { get; set; }
