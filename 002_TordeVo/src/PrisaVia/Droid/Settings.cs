@@ -1,0 +1,9 @@
+using System.Diagnostics;
+
+namespace TordeVo
+{
+    public static class Settings
+    {
+        public static readonly Stopwatch GLOBALWATCH = new Stopwatch();
+    }
+}

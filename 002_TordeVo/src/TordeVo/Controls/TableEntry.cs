@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace TordeVo.Controls
+{
+    public class TableEntry : Entry
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace FileStoringWithDependency.Droid.FileStoreAndLoad
+{
+    public class FileStoreAndLoad : FileStoringWithDependency.IFileStoreAndLoad.IFileStoreAndLoad
+    {
+    }
+}

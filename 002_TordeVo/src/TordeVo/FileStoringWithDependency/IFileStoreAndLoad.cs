@@ -1,0 +1,6 @@
+namespace FileStoringWithDependency.IFileStoreAndLoad
+{
+    public interface IFileStoreAndLoad
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace TordeVo.Helpers
+{
+    public interface IAppAnimator
+    {
+        bool CanRunAnimations();
+    }
+}
