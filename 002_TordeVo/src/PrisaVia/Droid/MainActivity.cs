@@ -177,6 +177,8 @@ namespace PrisaVia.Droid
             containerRegistry.Register<TordeVo.Interfaces.IPrisaviaShare, PrisaviaShare>();
             containerRegistry.Register<FileStoringWithDependency.IFileStoreAndLoad.IFileStoreAndLoad, FileStoringWithDependency.Droid.FileStoreAndLoad.FileStoreAndLoad>();            
             containerRegistry.Register<IAppAnimator, AppAnimator>();
+            containerRegistry.Register<TordeVo.Interfaces.IRsaCrypto, RsaCrypto>();
+            containerRegistry.Register<TordeVo.Interfaces.IToolbarItemBadgeService, ToolbarItemBadgeService>();
 
             // The event aggregator is resolved from the container while types are still being
             // registered, so the subscription exists before any shared code publishes an event.
@@ -246,7 +248,7 @@ namespace PrisaVia.Droid
 
             // Push notifications are initialised in the application, not in the activity, so
             // notifications can be received while no activity is running.
-            Plugin.PushNotification.PushNotificationManager.Initialize(this, false, true, false);
+            Plugin.PushNotification.PushNotificationManager.Initialize(this, new PrisaViaPushNotificationHandler(), false, true, false);
 
             //Handle notification when app is closed here
             CrossPushNotification.Current.OnNotificationReceived += (s, p) =>
