@@ -10,9 +10,6 @@ namespace Examples
     {
         [Column("TEAM_ID", ParameterType = PersistenceParameterType.IdentityKey, Direction = DirectionParameter.Output)]
         public int Id { get; set; }
-
-        [Column("NAME")]
-        public string Name { get; set; }
     }
 
     [Table("PLAYER")]
@@ -24,9 +21,6 @@ namespace Examples
         [Column("TEAM_ID")]
         [ForeignKey(typeof(Team), "Id", "PlayerTeam")]
         public int TeamId { get; set; }
-
-        [Column("NAME", Direction = DirectionParameter.Input)]
-        public string Name { get; set; }
     }
 
     public static class PrisaviaExample
@@ -39,7 +33,7 @@ namespace Examples
                 Console.WriteLine($"{mapper.ModelTypeName} -> table {mapper.TableName}");
                 Console.WriteLine("  columns: " + string.Join(", ", mapper.Mappers.Select(m => $"{m.Property.Name}={m.ColumnName} ({m.ParameterType}, {m.Direction})")));
                 Console.WriteLine("  keys: " + string.Join(", ", mapper.Keys.Select(m => m.ColumnName)));
-                Console.WriteLine("  first input field: " + string.Join(", ", mapper.FilterMappers(new[] { PersistenceParameterType.Field }, new[] { DirectionParameter.Input, DirectionParameter.InputOutput }, true).Select(m => m.ColumnName)));
+                Console.WriteLine("  first field: " + string.Join(", ", mapper.FilterMappers(new[] { PersistenceParameterType.Field }, null, true).Select(m => m.ColumnName)));
                 foreach (var group in mapper.GroupsOfRelationship)
                 {
                     Console.WriteLine($"  group {group.GroupName} -> {group.RelatedModelType.Name}: " + string.Join(", ", group.ForeignKeys.Select(k => k.Key + "=" + k.Value)));

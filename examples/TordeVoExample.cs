@@ -13,10 +13,7 @@ namespace Examples
 {
     public static class TordeVoExample
     {
-        /// <summary>
-        /// Plays Android's part: creates the application and calls OnCreate, then creates the main
-        /// activity and runs it through create, with no saved state, and resume.
-        /// </summary>
+        // Plays Android's part: the application's OnCreate, then the activity's create and resume.
         public static MainActivity Start()
         {
             new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();

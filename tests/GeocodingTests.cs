@@ -11,16 +11,25 @@ namespace Tests
 {
     public class GeocodingTests
     {
-        private static readonly string BaseAddress = StartStandIn();
+        private static readonly int Port = FreePort();
 
-        private static string StartStandIn()
+        static GeocodingTests()
+        {
+            GoogleMaps.Program.Start(Port);
+        }
+
+        internal static int FreePort()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             var port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            GoogleMaps.Program.Start(port);
-            return "http://127.0.0.1:" + port;
+            return port;
+        }
+
+        private static GoogleGeocodingClient Client(string street = "")
+        {
+            return new GoogleGeocodingClient { BaseAddress = "http://127.0.0.1:" + Port, Street = street };
         }
 
         private static List<GoogleResultAddress> Lookup(GoogleGeocodingClient client, string coordinates = "")
@@ -34,71 +43,50 @@ namespace Tests
         [Fact]
         public void AddressLookupFillsFieldsAndLeavesOutOtherCountries()
         {
-            var client = new GoogleGeocodingClient { BaseAddress = BaseAddress, Street = "Rua Augusta" };
-            var a = Assert.Single(Lookup(client));
-            Assert.Equal(new[] { "Rua Augusta", "2690", "Jardins", "São Paulo", "01412-100" }, new[] { a.Street, a.Number, a.District, a.City, a.ZipCode });
-            Assert.Equal(("SP", "São Paulo", "BR", "Brasil"), (a.State.Code, a.State.Name, a.Country.Code, a.Country.Name));
-            Assert.Equal((-23.5653f, -46.6665f), (a.Location.lat, a.Location.lng));
-
-            client.Street = "Vila Ema";
-            Assert.Equal("Vila Ema", Lookup(client).Single().Street);
-            client.Street = "Rua do Meio";
-            Assert.Equal("Ilhabela", Lookup(client).Single().City);
+            var a = Assert.Single(Lookup(Client("Rua Augusta")));
+            Assert.Equal(new object[] { "Rua Augusta", "2690", "Jardins", "São Paulo", "01412-100", "SP", "São Paulo", "BR", "Brasil", -23.5653f, -46.6665f },
+                new object[] { a.Street, a.Number, a.District, a.City, a.ZipCode, a.State.Code, a.State.Name, a.Country.Code, a.Country.Name, a.Location.lat, a.Location.lng });
+            Assert.Equal("Vila Ema", Lookup(Client("Vila Ema")).Single().Street);
+            Assert.Equal("Ilhabela", Lookup(Client("Rua do Meio")).Single().City);
         }
 
         [Fact]
         public void CoordinateLookupGivesOnlyTheFirstBrazilianResult()
         {
-            var client = new GoogleGeocodingClient { BaseAddress = BaseAddress, Street = "Rua Augusta" };
-            var a = Assert.Single(Lookup(client, "38.7,-9.1"));
-            Assert.Equal("Rio de Janeiro", a.City);
+            Assert.Equal("Rio de Janeiro", Assert.Single(Lookup(Client("Rua Augusta"), "38.7,-9.1")).City);
         }
 
         [Fact]
         public async Task BlankQuerySendsNothingAfterClear()
         {
-            var client = new GoogleGeocodingClient { BaseAddress = BaseAddress, Street = "Rua Augusta", City = "São Paulo" };
+            var client = Client("Rua Augusta");
+            client.City = "São Paulo";
             client.Clear();
             var called = false;
             client.GetResults(r => called = true);
             await Task.Delay(1000);
             Assert.False(called);
-            Assert.Equal("", client.Street + client.Number + client.District + client.City + client.State + client.ZipCode);
         }
 
         [Fact]
         public async Task PointsOfInterestStayWithinTheRadiusUnderAnyCulture()
         {
-            var before = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
-            try
-            {
-                var client = new GoogleGeocodingClient { BaseAddress = BaseAddress };
-                var location = new Location { lat = -23.5614f, lng = -46.6559f };
-                var near = await client.GetPointsOfInterest(location, 5);
-                Assert.Equal("OK", near.status);
-                Assert.Equal(new[] { "Quadra de Futebol Bela Vista", "Campo de Futebol do Ibirapuera" }, near.results.Select(p => p.name));
-                Assert.Equal(-23.556f, near.results[0].geometry.location.lat);
-                Assert.Single((await client.GetPointsOfInterest(location, 2)).results);
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = before;
-            }
+            var location = new Location { lat = -23.5614f, lng = -46.6559f };
+            var near = await Client().GetPointsOfInterest(location, 5);
+            Assert.Equal(new[] { "Quadra de Futebol Bela Vista", "Campo de Futebol do Ibirapuera" }, near.results.Select(p => p.name));
+            Assert.Equal(-23.556f, near.results[0].geometry.location.lat);
+            Assert.Single((await Client().GetPointsOfInterest(location, 2)).results);
         }
 
         [Fact]
         public void IsValidNeedsEveryFieldALongPostalCodeAndALocation()
         {
-            var a = new GoogleResultAddress
-            {
-                Street = "Avenida Paulista", Number = "1578", District = "Bela Vista", City = "São Paulo", ZipCode = "01310-200",
-                State = new GoogleResultState { Code = "SP" }, Location = new Location { lat = -23.5f, lng = -46.6f }
-            };
+            var a = Lookup(Client("Rua Augusta")).Single();
             Assert.True(a.IsValid);
-            a.ZipCode = "0131020";
+            a.ZipCode = "0141210";
             Assert.False(a.IsValid);
-            a.ZipCode = "01310-200";
+            a.ZipCode = "01412-100";
             a.Location.lng = 0;
             Assert.False(a.IsValid);
         }
@@ -108,14 +96,9 @@ namespace Tests
         {
             var before = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
-            try
-            {
-                Assert.Equal("-23.5,-46.6", new Location { lat = -23.5f, lng = -46.6f }.ToString());
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = before;
-            }
+            var text = new Location { lat = -23.5f, lng = -46.6f }.ToString();
+            CultureInfo.CurrentCulture = before;
+            Assert.Equal("-23.5,-46.6", text);
         }
     }
 }

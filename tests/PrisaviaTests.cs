@@ -50,9 +50,7 @@ namespace Tests
         {
             var mappers = new ModelMapper(typeof(Order)).Mappers;
             Assert.Equal(new[] { "ORDER_ID", "BRANCH", "CUSTOMER_ID", "SELLER_ID" }, Columns(mappers));
-            Assert.Equal("CustomerId", mappers[2].Property.Name);
-            Assert.Equal(PersistenceParameterType.Field, mappers[2].ParameterType);
-            Assert.Equal(DirectionParameter.InputOutput, mappers[2].Direction);
+            Assert.Equal(("CustomerId", PersistenceParameterType.Field, DirectionParameter.InputOutput), (mappers[2].Property.Name, mappers[2].ParameterType, mappers[2].Direction));
         }
 
         [Fact]

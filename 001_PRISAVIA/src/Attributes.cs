@@ -19,7 +19,6 @@ namespace PRISAVIA
         public ColumnAttribute(string name)
         {
             this.Name = name;
-            this.ParameterType = PersistenceParameterType.Field;
             this.Direction = DirectionParameter.InputOutput;
         }
 

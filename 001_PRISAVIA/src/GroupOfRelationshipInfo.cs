@@ -19,9 +19,7 @@ namespace PRISAVIA
 
         public string GroupName { get; private set; }
 
-        /// <summary>
-        /// This model's property name to the related model's property name.
-        /// </summary>
+        // This model's property name to the related property name.
         public IDictionary<string, string> ForeignKeys { get; private set; }
     }
 }

@@ -1,6 +1,5 @@
-// Stand-in for the Android host (Mono.Android's Android.*, Java.* and Javax.Crypto) and the support
-// libraries, which can't be had here. It keeps what the app hands it so that a run can read it back;
-// Base64 and RSA hand on to System.Convert and System.Security.Cryptography.
+// Stand-in for the Android host (Mono.Android's Android.*, Java.*, Javax.Crypto) and the support
+// libraries: it keeps what the app hands it; Base64 and RSA hand on to .NET's own.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -51,12 +50,10 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class)]
     public class ActivityAttribute : Attribute
     {
-        public string Label { get; set; }
-        public string Icon { get; set; }
-        public string Theme { get; set; }
-        public ScreenOrientation ScreenOrientation { get; set; }
-        public ConfigChanges ConfigurationChanges { get; set; }
-        public LaunchMode LaunchMode { get; set; }
+        public string Label, Icon, Theme;
+        public ScreenOrientation ScreenOrientation;
+        public ConfigChanges ConfigurationChanges;
+        public LaunchMode LaunchMode;
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -78,9 +75,7 @@ namespace Android.App
         }
     }
 
-    /// <summary>
-    /// Android calls the protected lifecycle methods; the Perform methods are its entry points.
-    /// </summary>
+    // The Perform methods are where Android calls the protected lifecycle methods.
     public class Activity : Context
     {
         private readonly List<View> _views = new List<View>();
@@ -90,8 +85,6 @@ namespace Android.App
         public Intent Intent { get; set; }
 
         public ScreenOrientation RequestedOrientation { get; set; }
-
-        public bool IsFinishing { get; private set; }
 
         public void PerformCreate(Bundle savedInstanceState) => this.OnCreate(savedInstanceState);
 
@@ -125,7 +118,6 @@ namespace Android.App
 
         public virtual void OnBackPressed()
         {
-            this.IsFinishing = true;
         }
     }
 }
@@ -147,13 +139,13 @@ namespace Android.Content
 
     public class ContentResolver
     {
-        public List<KeyValuePair<Android.Net.Uri, ContentValues>> Rows { get; } = new List<KeyValuePair<Android.Net.Uri, ContentValues>>();
+        public List<(Android.Net.Uri Uri, ContentValues Values)> Rows { get; } = new List<(Android.Net.Uri, ContentValues)>();
 
         public Dictionary<string, string> GlobalSettings { get; } = new Dictionary<string, string>();
 
         public Android.Net.Uri Insert(Android.Net.Uri uri, ContentValues values)
         {
-            this.Rows.Add(new KeyValuePair<Android.Net.Uri, ContentValues>(uri, values));
+            this.Rows.Add((uri, values));
             return Android.Net.Uri.Parse(uri + "/" + this.Rows.Count);
         }
     }
@@ -175,11 +167,9 @@ namespace Android.Content
     {
         public const string ActionMain = "android.intent.action.MAIN";
         public const string ActionSend = "android.intent.action.SEND";
-        public const string ActionChooser = "android.intent.action.CHOOSER";
         public const string ExtraText = "android.intent.extra.TEXT";
         public const string ExtraStream = "android.intent.extra.STREAM";
         public const string ExtraIntent = "android.intent.extra.INTENT";
-        public const string ExtraTitle = "android.intent.extra.TITLE";
 
         public Intent(string action)
         {
@@ -196,7 +186,7 @@ namespace Android.Content
 
         public static Intent CreateChooser(Intent target, string title)
         {
-            return new Intent(ActionChooser).PutExtra(ExtraIntent, target).PutExtra(ExtraTitle, title);
+            return new Intent("android.intent.action.CHOOSER").PutExtra(ExtraIntent, target).PutExtra("android.intent.extra.TITLE", title);
         }
 
         public Intent SetType(string type)
@@ -223,7 +213,6 @@ namespace Android.Content.PM
 {
     public enum ScreenOrientation
     {
-        Unspecified = -1,
         Landscape = 0,
         Portrait = 1
     }
@@ -251,8 +240,7 @@ namespace Android.Content.Res
 {
     public enum Orientation
     {
-        Undefined,
-        Portrait,
+        Portrait = 1,
         Landscape
     }
 
@@ -269,16 +257,11 @@ namespace Android.OS
         public void PutCharSequence(string key, string value) => this[key] = value;
     }
 
-    public enum BuildVersionCodes
-    {
-        Q = 29
-    }
-
     public static class Build
     {
         public static class VERSION
         {
-            public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.Q;
+            public static int SdkInt { get; set; } = 29;
         }
     }
 
@@ -482,26 +465,17 @@ namespace Android.Graphics
 {
     public struct Color
     {
+        private readonly int _argb;
+
         public Color(int r, int g, int b, int a)
         {
-            this.R = (byte)r;
-            this.G = (byte)g;
-            this.B = (byte)b;
-            this.A = (byte)a;
+            this._argb = (a << 24) | (r << 16) | (g << 8) | b;
         }
-
-        public byte R { get; }
-        public byte G { get; }
-        public byte B { get; }
-        public byte A { get; }
 
         public static Color Transparent => new Color(0, 0, 0, 0);
     }
 
-    /// <summary>
-    /// Holds the image's encoded bytes; no image is decoded or drawn here, so Compress writes them
-    /// back as they came.
-    /// </summary>
+    // Holds the image's encoded bytes, which Compress writes as they came: no image is decoded here.
     public class Bitmap
     {
         private readonly byte[] _bytes;
@@ -529,19 +503,13 @@ namespace Android.Graphics
         public int Left { get; set; }
         public int Top { get; set; }
         public int Right { get; set; }
-        public int Bottom { get; set; }
-
-        public int Width() => this.Right - this.Left;
-
-        public int Height() => this.Bottom - this.Top;
     }
 
     public class Paint
     {
         public enum Align
         {
-            Left,
-            Center
+            Center = 1
         }
 
         public Color Color { get; set; }
@@ -551,9 +519,7 @@ namespace Android.Graphics
         public Align TextAlign { get; set; }
     }
 
-    /// <summary>
-    /// Draws nothing: there is no screen here.
-    /// </summary>
+    // Draws nothing: there is no screen here.
     public class Canvas
     {
         public void DrawCircle(float cx, float cy, float radius, Paint paint)
@@ -703,9 +669,7 @@ namespace Javax.Crypto
         EncryptMode = 1
     }
 
-    /// <summary>
-    /// RSA with PKCS#1 padding, the one transformation the app asks for.
-    /// </summary>
+    // RSA with PKCS#1 padding, the one transformation that the app asks for.
     public class Cipher
     {
         private RSA _key;

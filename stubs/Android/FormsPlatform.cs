@@ -1,7 +1,6 @@
-// Stand-in for Xamarin.Forms' Android platform (Xamarin.Forms.Platform.Android), which needs an
-// Android device. Forms.Init gives Xamarin.Forms its platform services and registers the renderers
-// and effects that the loaded assemblies export; LoadApplication gives the activity the toolbar that
-// Forms' navigation renderer would show, its menu holding the shown page's toolbar items.
+// Stand-in for Xamarin.Forms' Android platform, which needs a device. Forms.Init gives Forms its
+// platform services and registers the exported renderers and effects; LoadApplication gives the
+// activity the toolbar that Forms would show, its menu holding the shown page's toolbar items.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -59,7 +58,7 @@ namespace Xamarin.Forms
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
         }
 
-        private class AndroidPlatformServices : IPlatformServices, ISystemResourcesProvider
+        private class AndroidPlatformServices : IPlatformServices, ISystemResourcesProvider, IIsolatedStorageFile
         {
             public bool IsInvokeRequired => false;
 
@@ -85,7 +84,20 @@ namespace Xamarin.Forms
 
             public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => throw new NotSupportedException();
 
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+            public IIsolatedStorageFile GetUserStoreForApplication() => this;
+
+            // No image cache is kept here: the store answers that its folders are there and opens no file.
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(true);
+
+            public Task CreateDirectoryAsync(string path) => throw new NotSupportedException();
+
+            public Task<bool> GetFileExistsAsync(string path) => throw new NotSupportedException();
+
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => throw new NotSupportedException();
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => throw new NotSupportedException();
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => throw new NotSupportedException();
 
             public void OpenUriAction(Uri uri) => throw new NotSupportedException();
 
@@ -140,15 +152,6 @@ namespace Xamarin.Forms.Platform.Android
 
     public class ElementChangedEventArgs<TElement> : EventArgs where TElement : Element
     {
-        public ElementChangedEventArgs(TElement oldElement, TElement newElement)
-        {
-            this.OldElement = oldElement;
-            this.NewElement = newElement;
-        }
-
-        public TElement OldElement { get; private set; }
-
-        public TElement NewElement { get; private set; }
     }
 
     public abstract class ViewRenderer<TView, TNativeView> : ViewGroup, IVisualElementRenderer, IEffectControlProvider
@@ -156,10 +159,7 @@ namespace Xamarin.Forms.Platform.Android
     {
         protected ViewRenderer(Context context)
         {
-            this.Context = context;
         }
-
-        public Context Context { get; private set; }
 
         public TView Element { get; private set; }
 
@@ -167,11 +167,10 @@ namespace Xamarin.Forms.Platform.Android
 
         public void SetElement(VisualElement element)
         {
-            var oldElement = this.Element;
             this.Element = (TView)element;
             this.Control = this.Control ?? new TNativeView();
             this.Element.PropertyChanged += this.OnElementPropertyChanged;
-            this.OnElementChanged(new ElementChangedEventArgs<TView>(oldElement, this.Element));
+            this.OnElementChanged(new ElementChangedEventArgs<TView>());
             this.Element.EffectControlProvider = this;
         }
 
@@ -214,25 +213,14 @@ namespace Xamarin.Forms.Platform.Android
         // aapt's id for @+id/action_bar, the root of the app's Toolbar layout.
         private const int ActionBarId = 2131296256;
 
-        private Application _application;
-
         public static int TabLayoutResource { get; set; }
 
         public static int ToolbarResource { get; set; }
 
         protected void LoadApplication(Application application)
         {
-            this._application = application;
             Xamarin.Forms.Application.SetCurrentApplication(application);
             this.AddContentView(new Toolbar { Id = ActionBarId, Menu = new ToolbarMenu(application) });
-        }
-
-        public override void OnBackPressed()
-        {
-            if (!this._application.MainPage.SendBackButtonPressed())
-            {
-                base.OnBackPressed();
-            }
         }
 
         private class ToolbarMenu : IMenu

@@ -1,7 +1,5 @@
-// Stand-in for the Android plugins (Plugin.CurrentActivity, Plugin.PushNotification,
-// Plugin.Permissions, Acr.UserDialogs, FFImageLoading, PancakeView, NeoControls) and the Facebook SDK,
-// which can't be had here. Each keeps what the app hands it; the renderers' Init calls do nothing,
-// and no push service or Facebook server is reached.
+// Stand-in for the Android plugins and the Facebook SDK: each keeps what the app hands it; the
+// renderers' Init does nothing, and no push service or Facebook server is reached.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -74,14 +72,8 @@ namespace Plugin.Permissions
     {
         public static PermissionsImplementation Current { get; } = new PermissionsImplementation();
 
-        public Dictionary<string, Permission> Results { get; } = new Dictionary<string, Permission>();
-
         public void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
         {
-            for (var i = 0; i < permissions.Length; i++)
-            {
-                this.Results[permissions[i]] = grantResults[i];
-            }
         }
     }
 }
@@ -92,8 +84,6 @@ namespace Acr.UserDialogs
     {
         public static UserDialogs Instance { get; private set; }
 
-        public List<string> Shown { get; } = new List<string>();
-
         public bool IsLoading { get; private set; }
 
         public static void Init(Activity activity)
@@ -103,7 +93,6 @@ namespace Acr.UserDialogs
 
         public void ShowLoading(string title)
         {
-            this.Shown.Add(title);
             this.IsLoading = true;
         }
 
@@ -162,11 +151,8 @@ namespace Xamarin.Facebook
 
         public static bool CodelessDebugLogEnabled { get; set; }
 
-        public static HashSet<LoggingBehavior> LoggingBehaviors { get; } = new HashSet<LoggingBehavior>();
-
         public static void AddLoggingBehavior(LoggingBehavior behavior)
         {
-            LoggingBehaviors.Add(behavior);
         }
     }
 }

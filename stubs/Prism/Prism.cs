@@ -1,5 +1,5 @@
-// Stand-in for Prism (Prism, Prism.Ioc, Prism.Unity, Prism.Events), which is not served here: an
-// application on a real UnityContainer and an event aggregator, with the members the app calls.
+// Stand-in for Prism, which is not served here: an application on a real UnityContainer, and an
+// event aggregator.
 using System;
 using System.Collections.Generic;
 using Prism.Events;

@@ -5,9 +5,6 @@ using System.Reflection;
 
 namespace PRISAVIA.Caching
 {
-    /// <summary>
-    /// Reads a model type's mapping attributes once and keeps the result per type.
-    /// </summary>
     public static class MappingManager
     {
         private static readonly ConcurrentDictionary<Type, TypeMapping> _mappings = new ConcurrentDictionary<Type, TypeMapping>();

@@ -5,10 +5,7 @@ using Android.Views;
 
 namespace TordeVo.Droid.Implementations
 {
-    /// <summary>
-    /// A round badge of the background colour with the text on it, drawn at the top right of the
-    /// icon that it is layered over.
-    /// </summary>
+    // A round badge with its text, drawn at the top right of the icon that it is layered over.
     public class BadgeDrawable : Drawable
     {
         private readonly Paint _badgePaint = new Paint();
@@ -33,7 +30,7 @@ namespace TordeVo.Droid.Implementations
 
         public override void Draw(Canvas canvas)
         {
-            var radius = System.Math.Min(this.Bounds.Width(), this.Bounds.Height()) / 4f;
+            var radius = (this.Bounds.Right - this.Bounds.Left) / 4f;
             var x = this.Bounds.Right - radius;
             var y = this.Bounds.Top + radius;
             this._textPaint.TextSize = radius * 1.4f;
