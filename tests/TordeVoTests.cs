@@ -121,15 +121,17 @@ namespace Tests
             server.Start();
             _ = server.GetContextAsync().ContinueWith(c => c.Result.Response.Close(image, false));
             var share = Resolve<IPrisaviaShare>();
+            var file = Android.OS.Environment.ExternalStorageDirectory.AbsolutePath + "/Download/gdashare1.png";
+            File.Delete(file);
             await share.ShareAsync(url + "gol.PNG", "Bora jogar");
-            Assert.Equal(image, File.ReadAllBytes(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath + "/Download/gdashare1.png"));
+            Assert.Equal(image, File.ReadAllBytes(file));
+            Assert.Null(Acr.UserDialogs.UserDialogs.Instance.Loading);
             var send = (Intent)this._activity.StartedIntents.Last().Extras[Intent.ExtraIntent];
             Assert.Equal(("image/png", "Bora jogar", "content://prisavia.droid.fileprovider/gdashare1.png"), (send.Type, send.Extras[Intent.ExtraText], send.Extras[Intent.ExtraStream].ToString()));
 
             var log = Tracked();
             await share.Share("Bora jogar", "http://127.0.0.1:1/gol.png");
             Assert.Contains("Share", log.ToString());
-            Assert.False(Acr.UserDialogs.UserDialogs.Instance.IsLoading);
         }
 
         [Fact]

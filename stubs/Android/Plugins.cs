@@ -84,7 +84,7 @@ namespace Acr.UserDialogs
     {
         public static UserDialogs Instance { get; private set; }
 
-        public bool IsLoading { get; private set; }
+        public string Loading { get; private set; }
 
         public static void Init(Activity activity)
         {
@@ -93,12 +93,12 @@ namespace Acr.UserDialogs
 
         public void ShowLoading(string title)
         {
-            this.IsLoading = true;
+            this.Loading = title;
         }
 
         public void HideLoading()
         {
-            this.IsLoading = false;
+            this.Loading = null;
         }
     }
 }
