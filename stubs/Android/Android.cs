@@ -173,14 +173,9 @@ namespace Android.Content
 
         public Intent(string action)
         {
-            this.Action = action;
         }
 
-        public string Action { get; private set; }
-
         public string Type { get; private set; }
-
-        public ActivityFlags Flags { get; private set; }
 
         public Dictionary<string, object> Extras { get; } = new Dictionary<string, object>();
 
@@ -197,7 +192,6 @@ namespace Android.Content
 
         public Intent SetFlags(ActivityFlags flags)
         {
-            this.Flags = flags;
             return this;
         }
 

@@ -21,7 +21,7 @@ namespace GoogleMaps
             Thread.Sleep(Timeout.Infinite);
         }
 
-        public static HttpListener Start(int port)
+        public static void Start(int port)
         {
             var data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "places.json")));
             var listener = new HttpListener();
@@ -62,7 +62,6 @@ namespace GoogleMaps
                     context.Response.Close(Encoding.UTF8.GetBytes(body.ToJsonString()), false);
                 }
             }) { IsBackground = true }.Start();
-            return listener;
         }
 
         private static JsonNode[] Geocode(JsonArray addresses, string address)
