@@ -121,7 +121,7 @@ namespace Tests
             server.Start();
             _ = server.GetContextAsync().ContinueWith(c => c.Result.Response.Close(image, false));
             var share = Resolve<IPrisaviaShare>();
-            var file = Android.OS.Environment.ExternalStorageDirectory.AbsolutePath + "/Download/gdashare1.png";
+            var file = Android.OS.Environment.GetExternalStoragePublicDirectory("Download/gdashare1.png").AbsolutePath;
             File.Delete(file);
             await share.ShareAsync(url + "gol.PNG", "Bora jogar");
             Assert.Equal(image, File.ReadAllBytes(file));
