@@ -48,6 +48,7 @@ namespace Tests
                 new object[] { a.Street, a.Number, a.District, a.City, a.ZipCode, a.State.Code, a.State.Name, a.Country.Code, a.Country.Name, a.Location.lat, a.Location.lng });
             Assert.Equal("Vila Ema", Lookup(Client("Vila Ema")).Single().Street);
             Assert.Equal("Ilhabela", Lookup(Client("Rua do Meio")).Single().City);
+            Assert.Empty(Lookup(new GoogleGeocodingClient { BaseAddress = "http://127.0.0.1:1", Street = "Rua Augusta" }));
         }
 
         [Fact]

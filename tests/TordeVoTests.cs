@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -81,6 +82,7 @@ namespace Tests
             var analytics = Resolve<Prism.Events.IEventAggregator>().GetEvent<FacebookAnalyticsEventEvent>();
             var parameters = new Dictionary<string, string> { ["id"] = "7" };
             AppEventsLogger.Logged.Clear();
+            CultureInfo.CurrentCulture = new CultureInfo("pt-BR");
             analytics.Publish(new FacebookAnalyticsEvent { EventName = "fb_mobile_purchase", Value = 49.9, EventParameters = parameters });
             analytics.Publish(new FacebookAnalyticsEvent { EventName = "pelada", Value = 2, EventParameters = parameters });
             analytics.Publish(new FacebookAnalyticsEvent { EventName = "login", Value = 1 });

@@ -46,7 +46,8 @@ namespace GoogleGeocodingApi
 
         /// <summary>
         /// Non-empty coordinates replace the address fields as the query. onComplete runs on the
-        /// continuation's thread and is never called when the query is blank.
+        /// continuation's thread, with no results when the request fails, and is never called when
+        /// the query is blank.
         /// </summary>
         public void GetResults(Action<IEnumerable<GoogleResultAddress>> onComplete, string coordinates = "")
         {
@@ -66,6 +67,12 @@ namespace GoogleGeocodingApi
 
                 http.GetStringAsync(url).ContinueWith(t =>
                 {
+                    http.Dispose();
+                    if (t.IsFaulted)
+                    {
+                        onComplete(results);
+                        return;
+                    }
                     var result = JsonConvert.DeserializeObject<GoogleGeocodingResults>(t.Result);
                     foreach (var r in result.results)
                     {

@@ -194,7 +194,7 @@ namespace PrisaVia.Droid
                 // rounding.
                 if (e.EventName == "fb_mobile_purchase")
                 {
-                    var value = new Java.Math.BigDecimal(e.Value.ToString());
+                    var value = new Java.Math.BigDecimal(e.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     var p = new Android.OS.Bundle();
                     // Unlike the branch below, this loop has no null check, so a purchase event
                     // must carry a parameter collection, even an empty one.
