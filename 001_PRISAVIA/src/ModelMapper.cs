@@ -6,7 +6,7 @@ using PRISAVIA.Caching;
 namespace PRISAVIA
 {
     /// <summary>
-    /// Ordering is ordinal-by-culture comparison of ModelTypeName; both comparers assume the names
+    /// Ordering compares ModelTypeName under the current culture; both comparers assume the names
     /// are set, since a null name throws.
     /// </summary>
     public class ModelMapper : IComparer<ModelMapper>,IComparable<ModelMapper>
